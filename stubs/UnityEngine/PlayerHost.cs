@@ -12,14 +12,16 @@ namespace UnityEngine
         {
             GUILayout.click = clickLabel;
             GUILayout.frameButtons.Clear();
-            List<MonoBehaviour> behaviours = Behaviours();
-            foreach (MonoBehaviour b in behaviours.Where(b => !b.started))
-            {
-                b.started = true;
-                Lifecycle.Send(b, "Start");
-            }
-            foreach (MonoBehaviour b in Behaviours()) Lifecycle.Send(b, "Update");
-            foreach (MonoBehaviour b in Behaviours()) Lifecycle.Send(b, "OnGUI");
+            // A behaviour made during Start is started too; one made later waits for the next frame.
+            List<MonoBehaviour> fresh;
+            while ((fresh = Behaviours().Where(b => !b.started).ToList()).Count > 0)
+                foreach (MonoBehaviour b in fresh)
+                {
+                    b.started = true;
+                    Lifecycle.Send(b, "Start");
+                }
+            foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) Lifecycle.Send(b, "Update");
+            foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) Lifecycle.Send(b, "OnGUI");
             GUILayout.click = null;
             return GUILayout.frameButtons.ToList();
         }

@@ -39,10 +39,12 @@ public class AndroidInAppPurchaseManager
 	public void AddProduct(string SKU)
 	{
 		products.Add(SKU);
+		Debug.Log("Google billing: product " + SKU + " registered");
 	}
 
 	public void Connect(string base64EncodedPublicKey)
 	{
+		Debug.Log("Google billing: connected");
 		Raise(ActionBillingSetupFinished, new BillingResult(true, null));
 	}
 

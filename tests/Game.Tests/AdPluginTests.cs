@@ -5,12 +5,12 @@ using Xunit;
 public class AdPluginTests
 {
 	// Opens the screen as the player does (Awake/OnEnable, a frame for Start), then clicks each label.
-	private static List<string> Run(bool video, bool banner, params string[] clicks)
+	// on: the shipped Android settings (Tapjoy, UnityAds, Admob), else every kind of network off.
+	private static List<string> Run(bool on, params string[] clicks)
 	{
 		PlayerHost.ClearScene();
 		BecomeDataSettings s = BecomeSettings.Instance;
-		s.VideoUnityAdsAPI = video;
-		s.BannerAdmobAPI = banner;
+		s.OfferwallsAPI = s.VideoAPI = s.BannerAPI = on;
 		List<string> lines = new List<string>();
 		Application.LogCallback log = (text, stack, type) => lines.Add(text);
 		Application.logMessageReceived += log;
@@ -23,8 +23,7 @@ public class AdPluginTests
 		finally
 		{
 			Application.logMessageReceived -= log;
-			s.VideoUnityAdsAPI = false;
-			s.BannerAdmobAPI = false;
+			s.OfferwallsAPI = s.VideoAPI = s.BannerAPI = true;
 		}
 		return lines;
 	}
@@ -32,22 +31,22 @@ public class AdPluginTests
 	[Theory]
 	[InlineData(true, "initAdComplete : True", "aaa : UnityAds")]
 	[InlineData(false, "initAdComplete : False", "aaa : ")]
-	public void OpeningSetsUpAdsAndDataButtonLogsAnswer(bool video, string init, string answer)
+	public void OpeningSetsUpAdsAndDataButtonLogsAnswer(bool on, string init, string answer)
 	{
-		List<string> lines = Run(video, false, "getCPMData");
+		List<string> lines = Run(on, "getCPMData");
 		Assert.Equal(new[] { init, answer }, lines);
 	}
 
 	[Fact]
 	public void BannerButtonsShowAndHideThatBanner()
 	{
-		Run(false, true, "showBannerInGame");
+		Run(true, "showBannerInGame");
 		Assert.Equal("InGame", PelraRaPlugin.Instance.ShownBanner);
-		Run(false, true, "showBannerMain");
+		Run(true, "showBannerMain");
 		Assert.Equal("Main", PelraRaPlugin.Instance.ShownBanner);
-		Run(false, true, "showBannerMain", "hideBanner");
+		Run(true, "showBannerMain", "hideBanner");
 		Assert.Null(PelraRaPlugin.Instance.ShownBanner);
-		Run(false, false, "showBannerMain");
+		Run(false, "showBannerMain");
 		Assert.Null(PelraRaPlugin.Instance.ShownBanner);
 	}
 }

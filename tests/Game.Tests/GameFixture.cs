@@ -12,6 +12,7 @@ public static class GameFixture
 		Environment.SetEnvironmentVariable("UNITY_DEBUG_BUILD", null);
 		PlayerHost.ClearScene();
 		DataManager.mLoadDataCount = 0;
+		DataManager.mLoadageFlag = true;
 	}
 
 	// Fresh(), then every table loaded through DataManager's Init*Data; returns the DataManager.

@@ -68,13 +68,14 @@ public class PrefsTests
 	}
 
 	[Fact]
-	public void BecomeSettingsGivesTheAndroidDefaults()
+	public void BecomeSettingsGivesTheAndroidSettings()
 	{
 		BecomeDataSettings settings = BecomeSettings.Instance;
 
 		Assert.IsType<BecomeAOSSettings>(settings);
 		Assert.Same(settings, BecomeSettings.Instance);
 		Assert.True(settings.OfferwallsAPI && settings.VideoAPI && settings.BannerAPI);
+		Assert.True(settings.BannerAdmobAPI);
 		Assert.False(settings.OfferwallTnkAPI);
 		Assert.Equal("offerwall_unit", settings.OfferwallTapjoyPlacementName);
 	}

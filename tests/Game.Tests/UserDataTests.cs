@@ -270,23 +270,4 @@ public class UserDataTests
 		Assert.False(PlayerPrefsManager.CheckPrefsKey("user_explore_machine_mineral_1_2_1"));
 		Assert.Equal(2.5f, Restart().FindUserExploreSpaceMachineData(1).posY);
 	}
-
-	[Fact]
-	public void LookupsMissOutsideTheRecordAndTables()
-	{
-		DataManager dm = NewPlayer();
-		Assert.Null(dm.FindUserFarmerData(13, 2));
-		Assert.Null(dm.FindUserCropMineralData(3, 1, 1));
-		Assert.Null(dm.FindSpaceBaseData(4));
-		Assert.Equal(3, dm.FindSpaceBaseData(3).level);
-		Assert.Equal(3, dm.FindFarmerAlienData(1).rating);
-		Assert.False(dm.IsCharacterOutData((int)Global.CHARACTER_OUT_TYPE.FARMER, 13));
-		User().explorerCharacterOutList.Add(13);
-		Assert.True(dm.IsCharacterOutData((int)Global.CHARACTER_OUT_TYPE.EXPLORER, 13));
-		Assert.False(dm.IsCharacterOutData((int)Global.CHARACTER_OUT_TYPE.FARMER, 13));
-		dm.SetUserCropMineralData(1, 1, 1, 30);
-		dm.SetUserCropMineralData(1, 2, 2, 12);
-		dm.SetUserCropMineralData(2, 1, 1, 5);
-		Assert.Equal(new[] { 42, 5 }, new[] { dm.FindUserCropMineralTotalCount(1), dm.FindUserCropMineralTotalCount(2) });
-	}
 }

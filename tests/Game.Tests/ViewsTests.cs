@@ -110,4 +110,16 @@ public class ViewsTests
 		Assert.Equal("4 + 10 / 100", bar.mSpaceBaseDataLabel.name);
 		Assert.Equal("10", store.mListItemDic["2_2_1"].name);
 	}
+
+	[Fact]
+	public void LoadCapKeepsTheBaseFromHoldingMoreThanItsLoadage()
+	{
+		DataManager dm = InGame();
+		dm.SetUserCropMineralData(1, 1, 1, 60);
+		dm.SetUserCropMineralData(2, 1, 1, 30);
+		// 90 held and 20 more is past the loadage of 100: only 10 go in.
+		dm.SetUserCropMineralData(1, 1, 1, 20);
+		Assert.Equal(70, dm.FindUserCropMineralData(1, 1, 1).count);
+		Assert.False(DataManager.mLoadageFlag);
+	}
 }

@@ -15,20 +15,8 @@ public class StartMain : MonoSingleton<StartMain>
 	void Start()
 	{
 		InitMasterData();
-
-		// The saved player, if there is one.
-		DataManager dataManager = MonoSingleton<DataManager>.Instance;
-		dataManager.mLoginType = (DataManager.LoginType)PlayerPrefsManager.getPrefsInt(PlayerPrefsManager.LOGIN_TYPE);
-		if (PlayerPrefsManager.CheckPrefsKey(PlayerPrefsManager.USER_NAME))
-		{
-			dataManager.LoadUserData();
-		}
-
-		// Billing.
-		BecomeInappManager inapp = Singleton<BecomeInappManager>.Instance;
-		inapp.PackageName = Application.identifier;
-		inapp.UserId = PlayerPrefsManager.getPrefsString(PlayerPrefsManager.USER_NAME);
-		inapp.Init();
+		LoadSavedPlayer();
+		InitBilling();
 	}
 
 	// Master data: bundled files in release builds, the master-data server in debug builds.
@@ -51,6 +39,27 @@ public class StartMain : MonoSingleton<StartMain>
 		{
 			Debug.Log(string.Format("StartMain: {0} master data files downloaded", DataManager.mLoadDataCount));
 		}
+	}
+
+	// The saved login type, and the saved player if there is one.
+	public void LoadSavedPlayer()
+	{
+		DataManager dataManager = MonoSingleton<DataManager>.Instance;
+		dataManager.mLoginType = (DataManager.LoginType)PlayerPrefsManager.getPrefsInt(PlayerPrefsManager.LOGIN_TYPE);
+		if (PlayerPrefsManager.CheckPrefsKey(PlayerPrefsManager.USER_NAME))
+		{
+			dataManager.LoadUserData();
+		}
+	}
+
+	// Billing, for this package and the saved user.
+	public BecomeInappManager InitBilling()
+	{
+		BecomeInappManager inapp = Singleton<BecomeInappManager>.Instance;
+		inapp.PackageName = Application.identifier;
+		inapp.UserId = PlayerPrefsManager.getPrefsString(PlayerPrefsManager.USER_NAME);
+		inapp.Init();
+		return inapp;
 	}
 
 	public void SendStats(int type, int index)

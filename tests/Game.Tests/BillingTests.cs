@@ -58,14 +58,10 @@ public class BillingTests : IDisposable
 		granted.Add(product.product_id);
 	}
 
-	// Billing's part of the game's start (StartMain).
+	// Billing's part of the game's start.
 	static BecomeInappManager StartBilling()
 	{
-		BecomeInappManager billing = Singleton<BecomeInappManager>.Instance;
-		billing.PackageName = Application.identifier;
-		billing.UserId = PlayerPrefsManager.getPrefsString(PlayerPrefsManager.USER_NAME);
-		billing.Init();
-		return billing;
+		return MonoSingleton<StartMain>.Instance.InitBilling();
 	}
 
 	[Fact]

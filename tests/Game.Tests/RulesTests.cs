@@ -6,18 +6,6 @@ using Xunit;
 // Issue 7's rules, through DataManager as the game calls them: a new player on the bundled master data.
 public class RulesTests
 {
-	private static DataManager NewPlayer()
-	{
-		DataManager dm = GameFixture.Start();
-		dm.DefaultUserData(1, "rules");
-		return dm;
-	}
-
-	private static UserData User()
-	{
-		return MonoSingleton<DataInfo>.Instance.getUserData();
-	}
-
 	private static int News()
 	{
 		return PlayerPrefsManager.getPrefsInt("mission_news");
@@ -26,25 +14,25 @@ public class RulesTests
 	[Fact]
 	public void DayMissionCapsRaisesNewsOnceIgnoresClearedAndRemoves()
 	{
-		DataManager dm = NewPlayer();
+		DataManager dm = UserDataTests.NewPlayer();
 		dm.SetDayMissionCountData(2, 95);
 		Assert.Equal(0, News());
 		// "95" plus 10 with require 100 is capped to "100", and the news is raised once only.
 		dm.SetDayMissionCountData(2, 10);
 		dm.SetDayMissionCountData(2, 10);
-		Assert.Equal("100", User().dayMissionList.Find(d => d.no == 2).count);
+		Assert.Equal("100", UserDataTests.User().dayMissionList.Find(d => d.no == 2).count);
 		Assert.Equal(1, News());
 
 		// A cleared mission ignores counts: no progress, no save, no news.
 		dm.SetDayMissionCountData(3, 10);
 		dm.SetDayMissionClearData(3, 1);
 		dm.SetDayMissionCountData(3, 60);
-		UserDayMissionData d3 = User().dayMissionList.Find(d => d.no == 3);
+		UserDayMissionData d3 = UserDataTests.User().dayMissionList.Find(d => d.no == 3);
 		Assert.Equal(new object[] { "10", 1, "10", 1 }, new object[] { d3.count, d3.clear, PlayerPrefsManager.getPrefsString("day_mission_3"), News() });
 		Assert.Equal(1, PlayerPrefsManager.getPrefsInt("day_mission_clear_3"));
 
 		dm.SetRemoveDayMissionData();
-		Assert.Empty(User().dayMissionList);
+		Assert.Empty(UserDataTests.User().dayMissionList);
 		Assert.False(PlayerPrefsManager.CheckPrefsKey("day_mission_3"));
 		Assert.False(PlayerPrefsManager.CheckPrefsKey("day_mission_clear_3"));
 	}
@@ -52,25 +40,25 @@ public class RulesTests
 	[Fact]
 	public void MissionCountsPastLongStepsClearsAndRemovesWithNews()
 	{
-		DataManager dm = NewPlayer();
+		DataManager dm = UserDataTests.NewPlayer();
 		dm.SetMissionCountData(1, 99);
 		Assert.Equal(0, News());
 		dm.SetMissionCountData(1, long.MaxValue - 99);
 		Assert.Equal(1, News());
 		dm.SetMissionCountData(1, 1);
-		Assert.Equal("9223372036854775808", User().missionList[0].count);
+		Assert.Equal("9223372036854775808", UserDataTests.User().missionList[0].count);
 		Assert.Equal(1, News());
 
 		dm.SetMissionClearData(1, 1, 0);
 		dm.SetMissionCountData(2, 50);
 		Assert.Equal(2, News());
 		dm.SetMissionClearData(2, 2, 1);
-		UserMissionData m2 = User().missionList.Find(m => m.no == 2);
+		UserMissionData m2 = UserDataTests.User().missionList.Find(m => m.no == 2);
 		Assert.Equal(new[] { 2, 1 }, new[] { m2.stepNo, m2.clear });
 		Assert.Equal(2, PlayerPrefsManager.getPrefsInt("mission_step_2"));
 
 		dm.SetRemoveMissionData();
-		Assert.Empty(User().missionList);
+		Assert.Empty(UserDataTests.User().missionList);
 		Assert.False(PlayerPrefsManager.CheckPrefsKey("mission_news"));
 		Assert.False(PlayerPrefsManager.CheckPrefsKey("mission_1"));
 		Assert.False(PlayerPrefsManager.CheckPrefsKey("mission_clear_2"));
@@ -79,13 +67,13 @@ public class RulesTests
 	[Fact]
 	public void SkillsUpdateRecordAndSumsAndLabSkillRises()
 	{
-		DataManager dm = NewPlayer();
+		DataManager dm = UserDataTests.NewPlayer();
 		dm.SetFarmerExplorerSkillData(1, 13, 1, 1);
 		dm.SetFarmerExplorerSkillData(1, 13, 1, 1);
 		dm.SetFarmerExplorerSkillData(1, 13, 1, 3);
 		dm.SetFarmerExplorerSkillData(2, 13, 1, 1);
-		Assert.Equal(new List<int> { 1, 1, 3 }, User().farmerList.Find(f => f.no == 13).skillList);
-		Assert.Equal(new List<int> { 1 }, User().explorerList.Find(e => e.no == 13).skillList);
+		Assert.Equal(new List<int> { 1, 1, 3 }, UserDataTests.User().farmerList.Find(f => f.no == 13).skillList);
+		Assert.Equal(new List<int> { 1 }, UserDataTests.User().explorerList.Find(e => e.no == 13).skillList);
 		// Two skills of ability 0.1 give 0.2; skill 3 is of a single-character type (2), not summed.
 		Assert.Equal(0.2f, dm.FindSkillValue(1, 21));
 		Assert.Equal(0f, dm.FindSkillValue(1, 2));
@@ -94,7 +82,7 @@ public class RulesTests
 
 		Assert.Equal(0f, dm.FindScienceLabSkillAbility(3));
 		dm.SetScienceLabData(1, 3);
-		Assert.Equal(1, User().scienceLabList[0].skillLv);
+		Assert.Equal(1, UserDataTests.User().scienceLabList[0].skillLv);
 		Assert.Equal(0.02f, dm.FindScienceLabSkillAbility(3));
 		dm.SetScienceLabData(1, 3);
 		Assert.Equal(2, PlayerPrefsManager.getPrefsInt("science_lab_skill_1_3"));
@@ -104,7 +92,7 @@ public class RulesTests
 	[Fact]
 	public void PricesFallWithLearnedSkills()
 	{
-		DataManager dm = NewPlayer();
+		DataManager dm = UserDataTests.NewPlayer();
 		Assert.Equal(1000L, dm.SumMineralBySkill(1000));
 		// 1000 with 0.1, 0.05 and 0.02 gives 830.
 		dm.SetFarmerExplorerSkillData(1, 13, 1, 1);
@@ -143,7 +131,7 @@ public class RulesTests
 	[Fact]
 	public void AlienTracesRatesPickAndBatchOrder()
 	{
-		DataManager dm = NewPlayer();
+		DataManager dm = UserDataTests.NewPlayer();
 		Assert.Equal(new[] { 0.1f, 99.9f }, dm.FindAlienTraceRates());
 		for (int t = 1; t <= 9; t++)
 			PlayerPrefsManager.setPrefsBoolean("alien_trace_1_" + t, true);

@@ -33,11 +33,8 @@ public class UserDataTests
 		PlayerPrefs.HasKey("user_name");
 		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefs);
 		MonoSingleton<StartMain>.Instance.InitMasterData();
-		DataManager dm = MonoSingleton<DataManager>.Instance;
-		dm.mLoginType = (DataManager.LoginType)PlayerPrefsManager.getPrefsInt(PlayerPrefsManager.LOGIN_TYPE);
-		if (PlayerPrefsManager.CheckPrefsKey(PlayerPrefsManager.USER_NAME))
-			dm.LoadUserData();
-		return dm;
+		MonoSingleton<StartMain>.Instance.LoadSavedPlayer();
+		return MonoSingleton<DataManager>.Instance;
 	}
 
 	static string Json(object o)

@@ -7,18 +7,12 @@ public class ViewsTests
 {
 	private static DataManager InGame()
 	{
-		DataManager dm = GameFixture.Start();
-		dm.DefaultUserData(1, "views");
+		DataManager dm = UserDataTests.NewPlayer();
 		// Its master data is loaded; its Start (billing, over the network) stays out of the frame.
 		MonoSingleton<StartMain>.Instance.enabled = false;
 		Assert.NotNull(MonoSingleton<InGame_Event>.Instance);
 		PlayerHost.Frame();
 		return dm;
-	}
-
-	private static UserData User()
-	{
-		return MonoSingleton<DataInfo>.Instance.getUserData();
 	}
 
 	[Fact]
@@ -38,7 +32,7 @@ public class ViewsTests
 		Assert.NotNull(game.mExplorerDic["1_1"].GetComponent<Explorer>());
 
 		// Farmer 13 goes out: its object is hidden; hired again, the same object comes back.
-		User().farmerCharacterOutList.Add(13);
+		UserDataTests.User().farmerCharacterOutList.Add(13);
 		game.CreateFarmFloor(false, false);
 		Assert.False(farmer13.activeSelf);
 		dm.SetUserFarmerData(13, 1);
@@ -55,20 +49,20 @@ public class ViewsTests
 		GameObject tag = MonoSingleton<InGame_Event>.Instance.mExploreNameTagRight[0];
 
 		// Level 2 needs 5 of mineral 1 and 100 gold; adding the minerals runs the check.
-		User().userGold = "100";
+		UserDataTests.User().userGold = "100";
 		dm.SetUserCropMineralData(2, 1, 1, 5);
 		Assert.True(bar.mSpaceBaseNewsIcon.activeSelf);
 		Assert.True(tag.activeSelf);
 
-		User().userGold = "99";
+		UserDataTests.User().userGold = "99";
 		dm.CheckMenuBarNewBtn();
 		Assert.False(bar.mSpaceBaseNewsIcon.activeSelf);
 		Assert.False(tag.activeSelf);
 
 		// At the last level only the menu icon clears.
-		User().userGold = "100";
+		UserDataTests.User().userGold = "100";
 		dm.CheckMenuBarNewBtn();
-		User().spaceBaseLv = 3;
+		UserDataTests.User().spaceBaseLv = 3;
 		Assert.False(bar.mMissionNewsIcon.activeSelf);
 		PlayerPrefsManager.setPrefsInt("mission_news", 1);
 		dm.CheckMenuBarNewBtn();
@@ -84,11 +78,11 @@ public class ViewsTests
 		Farmer farmer = MonoSingleton<InGame_Event>.Instance.mFarmerDic["13_1"].GetComponent<Farmer>();
 
 		// Level 2 costs 100 gold.
-		User().userGold = "100";
+		UserDataTests.User().userGold = "100";
 		dm.CheckLevelUpNewIcon();
 		Assert.True(farmer.mNewIcon.activeSelf);
 
-		User().farmerList.Find(f => f.no == 13).level = 5;
+		UserDataTests.User().farmerList.Find(f => f.no == 13).level = 5;
 		dm.CheckLevelUpNewIcon();
 		Assert.False(farmer.mNewIcon.activeSelf);
 	}

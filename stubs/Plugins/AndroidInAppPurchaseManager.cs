@@ -19,7 +19,6 @@ public class AndroidInAppPurchaseManager
 	private static AndroidInAppPurchaseManager client = new AndroidInAppPurchaseManager();
 
 	private readonly List<string> products = new List<string>();
-	private int orderCount;
 
 	public static AndroidInAppPurchaseManager Client { get { return client; } }
 
@@ -60,10 +59,9 @@ public class AndroidInAppPurchaseManager
 			Raise(ActionProductPurchased, new BillingResult(false, null));
 			return;
 		}
-		orderCount++;
 		string receipt = JsonSerializer.Serialize(new Dictionary<string, object>
 		{
-			{ "orderId", "GPA.0000-0000-0000-" + orderCount.ToString("D5") },
+			{ "orderId", "GPA." + Guid.NewGuid().ToString("D") },
 			{ "packageName", Application.identifier },
 			{ "productId", SKU },
 			{ "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() },

@@ -125,7 +125,7 @@ public class BecomeInappManager : Singleton<BecomeInappManager>
                 continue;
             }
 
-            var jsonFirst = json["Item"][0];
+            var jsonFirst = json["Item"]?[0];
 
             // GetJsonField returns "0" for a missing msgcode. That parses safely, and because 0 is
             // not successed the attempt counts as a failure.
@@ -200,7 +200,7 @@ public class BecomeInappManager : Singleton<BecomeInappManager>
                 continue;
             }
 
-            var jsonFirst = json["Item"][0];
+            var jsonFirst = json["Item"]?[0];
 
             int msgCode = int.Parse(GetJsonField(json, "msgcode"));
             if (msgCode != (int)MSGCODE.successed)
@@ -287,7 +287,7 @@ public class BecomeInappManager : Singleton<BecomeInappManager>
         )
         {
             Debug.LogError("Faild Format Json:" + field);
-            return string.Empty;
+            return "0";
         }
 
         var jsonFirst = json["Item"][0];

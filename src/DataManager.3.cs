@@ -101,9 +101,9 @@ public partial class DataManager : MonoSingleton<DataManager>
                 // previous list object are not updated.
                 mUd.farmerList = mUd.farmerList.OrderBy(f => f.no).ToList();
 
-                // The prefs int under user_farmer_{type}_{no} holds the slot. Here it is set to
-                // the list size after the add, so with five farmers already owned it becomes 6.
-                PlayerPrefsManager.setPrefsInt(key_1, mUd.farmerList.Count);
+                // The prefs int under user_farmer_{type}_{no} holds the slot, the same position as
+                // in memory and in the cloud record.
+                PlayerPrefsManager.setPrefsInt(key_1, userFarmerData.position);
 
                 string key_2 = string.Format("{0}_{1}_{2}", "user_farmer_level", type, farmerNo);
                 PlayerPrefsManager.setPrefsInt(key_2, 1);
@@ -154,7 +154,7 @@ public partial class DataManager : MonoSingleton<DataManager>
             mUd.farmerList.Add(userFarmerData);
             mUd.farmerList = mUd.farmerList.OrderBy(f => f.no).ToList();
 
-            PlayerPrefsManager.setPrefsInt(key_1, mUd.farmerList.Count);
+            PlayerPrefsManager.setPrefsInt(key_1, userFarmerData.position);
 
             string key_2 = string.Format("{0}_{1}_{2}", "user_farmer_level", type, farmerNo);
             PlayerPrefsManager.setPrefsInt(key_2, 1);
@@ -479,7 +479,7 @@ public partial class DataManager : MonoSingleton<DataManager>
                 // The explorer list is rebuilt sorted by number, the same as the farmer list.
                 mUd.explorerList = mUd.explorerList.OrderBy(f => f.no).ToList();
 
-                PlayerPrefsManager.setPrefsInt(key_1, mUd.explorerList.Count);
+                PlayerPrefsManager.setPrefsInt(key_1, userExplorerData.position);
 
                 string key_2 = string.Format("{0}_{1}_{2}", "user_explorer_level", type, explorerNo);
                 PlayerPrefsManager.setPrefsInt(key_2, 1);
@@ -530,7 +530,7 @@ public partial class DataManager : MonoSingleton<DataManager>
             mUd.explorerList.Add(userExplorerData);
             mUd.explorerList = mUd.explorerList.OrderBy(f => f.no).ToList();
 
-            PlayerPrefsManager.setPrefsInt(key_1, mUd.explorerList.Count);
+            PlayerPrefsManager.setPrefsInt(key_1, userExplorerData.position);
 
             string key_2 = string.Format("{0}_{1}_{2}", "user_explorer_level", type, explorerNo);
             PlayerPrefsManager.setPrefsInt(key_2, 1);

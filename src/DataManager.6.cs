@@ -444,8 +444,6 @@ public partial class DataManager : MonoSingleton<DataManager>
                     {
                         newIconFlag = false;
                     }
-
-                    newIconFlag = false;
                 }
                 else if (mUd.explorerList[i].type == 2)
                 {

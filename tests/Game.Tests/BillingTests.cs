@@ -4,6 +4,9 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -34,10 +37,7 @@ public class BillingTests : IDisposable
 		PlayerPrefsManager.setPrefsString(PlayerPrefsManager.USER_NAME, "pilot");
 
 		File.WriteAllText(catalogPath, Catalog);
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
+		int port = FreePort();
 		server = new BillingServer(port, catalogPath);
 		server.Start();
 		Environment.SetEnvironmentVariable("UNITY_URL_MAP", "https://billing.shop.example/=http://127.0.0.1:" + port + "/");
@@ -51,6 +51,15 @@ public class BillingTests : IDisposable
 		AndroidInAppPurchaseManager.ResetForTests();
 		Environment.SetEnvironmentVariable("UNITY_URL_MAP", urlMap);
 		File.Delete(catalogPath);
+	}
+
+	static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
 	}
 
 	void Granted(BecomeInappManager.Product product)
@@ -151,5 +160,47 @@ public class BillingTests : IDisposable
 
 		Assert.Equal("kept", Assert.Single(billing.ProductList).product_id);
 		Assert.True(billing.IsInited);
+	}
+
+	[Fact]
+	public void ReplyWithoutItemIsAFailedAttemptAndTriedAgain()
+	{
+		BecomeInappManager billing = StartBilling();
+		// From here the billing address answers every request with an error body that has no "Item".
+		int asked = 0;
+		int port = FreePort();
+		HttpListener busy = new HttpListener();
+		busy.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		busy.Start();
+		Task.Run(() =>
+		{
+			while (true)
+			{
+				HttpListenerContext c;
+				try { c = busy.GetContext(); } catch (Exception) { return; }
+				Interlocked.Increment(ref asked);
+				byte[] body = Encoding.UTF8.GetBytes("{\"error\":\"busy\"}");
+				c.Response.OutputStream.Write(body, 0, body.Length);
+				c.Response.Close();
+			}
+		});
+		Environment.SetEnvironmentVariable("UNITY_URL_MAP", "https://billing.shop.example/=http://127.0.0.1:" + port + "/");
+		List<string> thrown = new List<string>();
+		Application.LogCallback onLog = (text, stack, type) => { if (type == LogType.Exception) thrown.Add(text); };
+		Application.logMessageReceived += onLog;
+		AndroidInAppPurchaseManager.PaysForTests = true;
+
+		billing.InappPurchase("cash_100");
+		billing.StartCoroutine(billing.GetPurchasesList());
+		PlayerHost.ClearScene();
+		StartBilling();
+
+		Application.logMessageReceived -= onLog;
+		busy.Close();
+		// The verification, the bill log, the product list and the verification at the start: three attempts each.
+		Assert.Equal(12, asked);
+		Assert.Empty(thrown);
+		Assert.Empty(granted);
+		Assert.Equal("cash_100", Assert.Single(AndroidInAppPurchaseManager.Client.Inventory.Purchases).SKU);
 	}
 }

@@ -136,8 +136,15 @@ public class UserDataTests
 		dm.SetRemoveUserFarmerData(1, 1);
 		Assert.Null(dm.FindUserFarmerData(1, 1));
 		Assert.False(PlayerPrefsManager.CheckPrefsKey("user_farmer_level_1_1"));
+		// A new hire while farmer 13 is out saves the slot it was given, the one after those in play.
+		User().farmerCharacterOutList.Add(13);
+		dm.SetUserFarmerData(3, 1);
+		Assert.Equal(new[] { 2, 2 }, new[] { dm.FindUserFarmerData(3, 1).position, Int("user_farmer_1_3") });
+		dm.SetRemoveUserFarmerData(3, 1);
 
+		User().explorerCharacterOutList.Add(13);
 		dm.SetUserExplorerData(3, 1);
+		Assert.Equal(new[] { 2, 2 }, new[] { dm.FindUserExplorerData(3, 1).position, Int("user_explorer_1_3") });
 		dm.SetUserExplorerLevelUp(3, 1);
 		dm.SetUserExplorerEnchant(3, 1);
 		dm.SetUserExplorerPosData(3, 1, 1);

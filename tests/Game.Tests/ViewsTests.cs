@@ -72,15 +72,17 @@ public class ViewsTests
 	}
 
 	[Fact]
-	public void CheckLevelUpNewIconShowsForAFarmerThatCanPayNotAtMaxLevel()
+	public void CheckLevelUpNewIconShowsForAFarmerOrExplorerThatCanPayNotAtMaxLevel()
 	{
 		DataManager dm = InGame();
 		Farmer farmer = MonoSingleton<InGame_Event>.Instance.mFarmerDic["13_1"].GetComponent<Farmer>();
+		Explorer explorer = MonoSingleton<InGame_Event>.Instance.mExplorerDic["4_1"].GetComponent<Explorer>();
 
 		// Level 2 costs 100 gold.
 		UserDataTests.User().userGold = "100";
 		dm.CheckLevelUpNewIcon();
 		Assert.True(farmer.mNewIcon.activeSelf);
+		Assert.True(explorer.mNewIcon.activeSelf);
 
 		UserDataTests.User().farmerList.Find(f => f.no == 13).level = 5;
 		dm.CheckLevelUpNewIcon();

@@ -53,7 +53,7 @@ public class BillingTests : IDisposable
 		File.Delete(catalogPath);
 	}
 
-	static int FreePort()
+	internal static int FreePort()
 	{
 		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
 		probe.Start();

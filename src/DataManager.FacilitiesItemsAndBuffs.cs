@@ -29,9 +29,9 @@ public partial class DataManager : MonoSingleton<DataManager>
             // joined by '_'. Example: type 1, rating 2, level 5, position 4, enchant 0, skills
             // [3,7] gives "1_2_5_4_0/3_7". An empty skill list leaves nothing after the '/'.
             string resultData = string.Format("{0}_{1}_{2}_{3}_{4}/{5}", ued.type, ued.rating, ued.level, ued.position, ued.enchant, sb.ToString());
-            Dictionary<string, string> tempList3 = (Dictionary<string, string>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["explorerList"];
-            tempList3[dataName] = resultData;
-            Singleton<BecomeParseServer>.Instance.mSaveUserListData2["explorerList"] = tempList3;
+            Dictionary<string, string> explorerList = (Dictionary<string, string>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["explorerList"];
+            explorerList[dataName] = resultData;
+            Singleton<BecomeParseServer>.Instance.mSaveUserListData2["explorerList"] = explorerList;
         }
         // Locally only the position is stored, under "user_explorer_{type}_{no}". The full record
         // lives only in the cloud list.
@@ -227,9 +227,9 @@ public partial class DataManager : MonoSingleton<DataManager>
                 if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
                 {
                     string dataName = string.Format("{0}_{1}_{2}", "user_crop", itemNo, itemType);
-                    IDictionary<string, int> tempList3 = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["cropList"];
-                    tempList3[dataName] = ucmd.count;
-                    Singleton<BecomeParseServer>.Instance.mSaveUserListData2["cropList"] = tempList3;
+                    IDictionary<string, int> cropList = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["cropList"];
+                    cropList[dataName] = ucmd.count;
+                    Singleton<BecomeParseServer>.Instance.mSaveUserListData2["cropList"] = cropList;
                 }
             }
             else if(dataType == 2)
@@ -237,9 +237,9 @@ public partial class DataManager : MonoSingleton<DataManager>
                 if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
                 {
                     string dataName = string.Format("{0}_{1}_{2}", "user_mineral", itemNo, itemType);
-                    IDictionary<string, int> tempList3 = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["mineralList"];
-                    tempList3[dataName] = ucmd.count;
-                    Singleton<BecomeParseServer>.Instance.mSaveUserListData2["mineralList"] = tempList3;
+                    IDictionary<string, int> mineralList = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["mineralList"];
+                    mineralList[dataName] = ucmd.count;
+                    Singleton<BecomeParseServer>.Instance.mSaveUserListData2["mineralList"] = mineralList;
                 }
             }
         }
@@ -262,12 +262,12 @@ public partial class DataManager : MonoSingleton<DataManager>
                 if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
                 {
                     string dataName = string.Format("{0}_{1}_{2}", "user_crop", itemNo, itemType);
-                    IDictionary<string, int> tempList3 = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["cropList"];
+                    IDictionary<string, int> cropList = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["cropList"];
                     // Dictionary.Add throws if the key already exists, so the cloud dictionary
                     // must not already hold an entry for an item that is missing from the
                     // in-memory list.
-                    tempList3.Add(dataName, tempCount);
-                    Singleton<BecomeParseServer>.Instance.mSaveUserListData2["cropList"] = tempList3;
+                    cropList.Add(dataName, tempCount);
+                    Singleton<BecomeParseServer>.Instance.mSaveUserListData2["cropList"] = cropList;
                 }
 
                 mUd.cropList.Add(tempData);
@@ -280,9 +280,9 @@ public partial class DataManager : MonoSingleton<DataManager>
                 if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
                 {
                     string dataName = string.Format("{0}_{1}_{2}", "user_mineral", itemNo, itemType);
-                    IDictionary<string, int> tempList3 = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["mineralList"];
-                    tempList3.Add(dataName, tempCount);
-                    Singleton<BecomeParseServer>.Instance.mSaveUserListData2["mineralList"] = tempList3;
+                    IDictionary<string, int> mineralList = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData2["mineralList"];
+                    mineralList.Add(dataName, tempCount);
+                    Singleton<BecomeParseServer>.Instance.mSaveUserListData2["mineralList"] = mineralList;
                 }
 
                 mUd.mineralList.Add(tempData);
@@ -383,18 +383,18 @@ public partial class DataManager : MonoSingleton<DataManager>
             {
                 if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
                 {
-                    IDictionary<string, int> tempList3 = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["farmGearList"];
-                    tempList3[gearNo.ToString()] = ugld.level;
-                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["farmGearList"] = tempList3;
+                    IDictionary<string, int> farmGearList = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["farmGearList"];
+                    farmGearList[gearNo.ToString()] = ugld.level;
+                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["farmGearList"] = farmGearList;
                 }
             }
             else if (dataType == 2)
             {
                 if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
                 {
-                    IDictionary<string, int> tempList3 = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["exploreGearList"];
-                    tempList3[gearNo.ToString()] = ugld.level;
-                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["exploreGearList"] = tempList3;
+                    IDictionary<string, int> exploreGearList = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["exploreGearList"];
+                    exploreGearList[gearNo.ToString()] = ugld.level;
+                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["exploreGearList"] = exploreGearList;
                 }
             }
         }
@@ -412,9 +412,9 @@ public partial class DataManager : MonoSingleton<DataManager>
             {
                 if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
                 {
-                    IDictionary<string, int> tempList3 = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["farmGearList"];
-                    tempList3.Add(gearNo.ToString(), ugld.level);
-                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["farmGearList"] = tempList3;
+                    IDictionary<string, int> farmGearList = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["farmGearList"];
+                    farmGearList.Add(gearNo.ToString(), ugld.level);
+                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["farmGearList"] = farmGearList;
                 }
 
                 mUd.farmGearList.Add(ugld);
@@ -425,9 +425,9 @@ public partial class DataManager : MonoSingleton<DataManager>
             {
                 if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
                 {
-                    IDictionary<string, int> tempList3 = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["exploreGearList"];
-                    tempList3.Add(gearNo.ToString(), ugld.level);
-                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["exploreGearList"] = tempList3;
+                    IDictionary<string, int> exploreGearList = (Dictionary<string, int>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["exploreGearList"];
+                    exploreGearList.Add(gearNo.ToString(), ugld.level);
+                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["exploreGearList"] = exploreGearList;
                 }
 
                 mUd.exploreGearList.Add(ugld);
@@ -761,20 +761,20 @@ public partial class DataManager : MonoSingleton<DataManager>
             // A mission already marked clear ignores further progress and is not written again.
             if (uddata.clear == 0)
             {
-                BigInteger tempCount = BigInteger.Parse(uddata.count) + (BigInteger)count;
+                BigInteger tempCount = BigInteger.Parse(uddata.count) + count;
                 // Progress never exceeds the mission's requirement.
-                if (tempCount >= (BigInteger)dmdata.require)
+                if (tempCount >= dmdata.require)
                 {
-                    tempCount = (BigInteger)dmdata.require;
+                    tempCount = dmdata.require;
                 }
                 uddata.count = tempCount.ToString();
                 if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
                 {
-                    Dictionary<string, string> tempList3 = (Dictionary<string, string>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"];
+                    Dictionary<string, string> dayMissionList = (Dictionary<string, string>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"];
                     // Cloud entry format is "count_clear". Example: "100_0".
                     string resultData = string.Format("{0}_{1}", uddata.count, uddata.clear);
-                    tempList3[missionNo.ToString()] = resultData;
-                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"] = tempList3;
+                    dayMissionList[missionNo.ToString()] = resultData;
+                    Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"] = dayMissionList;
                 }
             }
         }
@@ -784,21 +784,21 @@ public partial class DataManager : MonoSingleton<DataManager>
             uddata.no = missionNo;
             // A first entry for a mission is created with clear 0, even if the first amount
             // already meets the requirement.
-            BigInteger tempCount = BigInteger.Parse(count.ToString());
-            if (tempCount >= (BigInteger)dmdata.require)
+            BigInteger tempCount = count;
+            if (tempCount >= dmdata.require)
             {
-                tempCount = (BigInteger)dmdata.require;
+                tempCount = dmdata.require;
             }
             uddata.count = tempCount.ToString();
             uddata.clear = 0;
             if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
             {
-                Dictionary<string, string> tempList3 = (Dictionary<string, string>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"];
+                Dictionary<string, string> dayMissionList = (Dictionary<string, string>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"];
                 string resultData = string.Format("{0}_{1}", uddata.count, uddata.clear);
                 // Dictionary.Add throws on a duplicate key, so this relies on the cloud dictionary
                 // having no entry for a mission missing from the in-memory list.
-                tempList3.Add(missionNo.ToString(), resultData);
-                Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"] = tempList3;
+                dayMissionList.Add(missionNo.ToString(), resultData);
+                Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"] = dayMissionList;
             }
 
             if (mUd == null)
@@ -828,10 +828,10 @@ public partial class DataManager : MonoSingleton<DataManager>
             uddata.clear = clearFlag;
             if (Singleton<BecomeParseServer>.Instance.mSaveUserListData1 != null)
             {
-                Dictionary<string, string> tempList3 = (Dictionary<string, string>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"];
+                Dictionary<string, string> dayMissionList = (Dictionary<string, string>)Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"];
                 string resultData = string.Format("{0}_{1}", uddata.count, uddata.clear);
-                tempList3[missionNo.ToString()] = resultData;
-                Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"] = tempList3;
+                dayMissionList[missionNo.ToString()] = resultData;
+                Singleton<BecomeParseServer>.Instance.mSaveUserListData1["dayMissionList"] = dayMissionList;
             }
         }
         string dataName = string.Format("{0}_{1}", "day_mission_clear", missionNo);

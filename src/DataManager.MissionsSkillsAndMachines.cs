@@ -204,17 +204,17 @@ public partial class DataManager : MonoSingleton<DataManager > {
                 Singleton<BecomeParseServer>.Instance.mSaveUserListData2["farmerList"] = tUserFarmerList;
             }
 
-            SkillData tSkillData2 = FindSkillData(dataType, charNo, skillNo);
+            SkillData tLearnedSkill = FindSkillData(dataType, charNo, skillNo);
             // Only skill types that CheckSingleSkill rejects are summed into the shared bonus
             // table. Their ability adds onto any earlier skill of the same type, so two skills of
             // ability 0.1 give 0.2. Types it accepts are not added here.
-            if (!CheckSingleSkill(tSkillData2.skillType)) {
-                if (FARMER_SKILL_VALUE.ContainsKey(tSkillData2.skillType)) {
-                    float skillValue = FARMER_SKILL_VALUE[tSkillData2.skillType];
-                    skillValue += tSkillData2.skillAbility;
-                    FARMER_SKILL_VALUE[tSkillData2.skillType] = skillValue;
+            if (!CheckSingleSkill(tLearnedSkill.skillType)) {
+                if (FARMER_SKILL_VALUE.ContainsKey(tLearnedSkill.skillType)) {
+                    float skillValue = FARMER_SKILL_VALUE[tLearnedSkill.skillType];
+                    skillValue += tLearnedSkill.skillAbility;
+                    FARMER_SKILL_VALUE[tLearnedSkill.skillType] = skillValue;
                 } else {
-                    FARMER_SKILL_VALUE.Add(tSkillData2.skillType, tSkillData2.skillAbility);
+                    FARMER_SKILL_VALUE.Add(tLearnedSkill.skillType, tLearnedSkill.skillAbility);
                 }
             }
         } else if (dataType == 2) {
@@ -245,27 +245,27 @@ public partial class DataManager : MonoSingleton<DataManager > {
                 Singleton<BecomeParseServer>.Instance.mSaveUserListData2["explorerList"] = tUserExplorerList;
             }
 
-            SkillData tSkillData3 = FindSkillData(dataType, charNo, skillNo);
-            if (!CheckSingleSkill(tSkillData3.skillType)) {
-                if (EXPLORER_SKILL_VALUE.ContainsKey(tSkillData3.skillType)) {
-                    float skillValue = EXPLORER_SKILL_VALUE[tSkillData3.skillType];
-                    skillValue += tSkillData3.skillAbility;
-                    EXPLORER_SKILL_VALUE[tSkillData3.skillType] = skillValue;
+            SkillData tLearnedSkill = FindSkillData(dataType, charNo, skillNo);
+            if (!CheckSingleSkill(tLearnedSkill.skillType)) {
+                if (EXPLORER_SKILL_VALUE.ContainsKey(tLearnedSkill.skillType)) {
+                    float skillValue = EXPLORER_SKILL_VALUE[tLearnedSkill.skillType];
+                    skillValue += tLearnedSkill.skillAbility;
+                    EXPLORER_SKILL_VALUE[tLearnedSkill.skillType] = skillValue;
                 } else {
-                    EXPLORER_SKILL_VALUE.Add(tSkillData3.skillType, tSkillData3.skillAbility);
+                    EXPLORER_SKILL_VALUE.Add(tLearnedSkill.skillType, tLearnedSkill.skillAbility);
                 }
             }
         }
 
-        string tSKillKeyType = string.Empty;
+        string tSkillKeyType = string.Empty;
         if (dataType == 1)
-            tSKillKeyType = "user_farmer_skill";
+            tSkillKeyType = "user_farmer_skill";
         else if (dataType == 2)
-            tSKillKeyType = "user_explorer_skill";
+            tSkillKeyType = "user_explorer_skill";
 
         // The prefs key holds charNo but not charType, unlike the cloud key above, which holds
         // both. For any dataType other than 1 or 2 the prefix is empty.
-        string tSkillKey = string.Format("{0}_{1}_{2}", tSKillKeyType, charNo, skillNo);
+        string tSkillKey = string.Format("{0}_{1}_{2}", tSkillKeyType, charNo, skillNo);
         PlayerPrefsManager.setPrefsBoolean(tSkillKey, true);
     }
 
@@ -314,8 +314,7 @@ public partial class DataManager : MonoSingleton<DataManager > {
             mUd = MonoSingleton<DataInfo>.Instance.getUserData();
 
         // A negative argument spends tickets. The total is not clamped, so it can drop below zero.
-        int userTicket = mUd.ticketCount + ticketCount;
-        mUd.ticketCount = userTicket;
+        mUd.ticketCount += ticketCount;
 
         // Tickets live in the user-data map, not the list maps, so that map is the one uploaded
         // below.
@@ -375,7 +374,7 @@ public partial class DataManager : MonoSingleton<DataManager > {
         // only when the out list is non-empty; otherwise every farmer counts.
         if (mUd.farmerCharacterOutList.Count > 0) {
             for (int i = 0; i < mUd.farmerList.Count; ++i) {
-                if (!MonoSingleton<DataManager>.Instance.IsCharacterOutData(1, mUd.farmerList[i].no)) {
+                if (!MonoSingleton<DataManager>.Instance.IsCharacterOutData((int)Global.CHARACTER_OUT_TYPE.FARMER, mUd.farmerList[i].no)) {
                     charCnt += 1;
                 }
             }
@@ -386,9 +385,9 @@ public partial class DataManager : MonoSingleton<DataManager > {
         // 12 characters give floorCnt 2 and remainder 2, so the maximum is 3, while exactly 10
         // characters give a maximum of 2. With no characters the range bounds are (1, 1).
         int floorCnt = charCnt / 5;
-        int mokuCnt = charCnt % 5;        
+        int remainCnt = charCnt % 5;        
         int CHAR_SPAWN_MAX_CNT = 0;
-        if (mokuCnt == 0)
+        if (remainCnt == 0)
             CHAR_SPAWN_MAX_CNT = floorCnt;
         else
             CHAR_SPAWN_MAX_CNT = floorCnt + 1;        
@@ -450,7 +449,7 @@ public partial class DataManager : MonoSingleton<DataManager > {
         int charCnt = 0;
         if (mUd.explorerCharacterOutList.Count > 0) {
             for (int i = 0; i < mUd.explorerList.Count; ++i) {
-                if (!MonoSingleton<DataManager>.Instance.IsCharacterOutData(2, mUd.explorerList[i].no)) {
+                if (!MonoSingleton<DataManager>.Instance.IsCharacterOutData((int)Global.CHARACTER_OUT_TYPE.EXPLORER, mUd.explorerList[i].no)) {
                     charCnt += 1;
                 }
             }
@@ -458,9 +457,9 @@ public partial class DataManager : MonoSingleton<DataManager > {
             charCnt = mUd.explorerList.Count;
         }
         int floorCnt = charCnt / 5;
-        int mokuCnt = charCnt % 5;
+        int remainCnt = charCnt % 5;
         int CHAR_SPAWN_MAX_CNT = 0;
-        if (mokuCnt == 0)
+        if (remainCnt == 0)
             CHAR_SPAWN_MAX_CNT = floorCnt;
         else
             CHAR_SPAWN_MAX_CNT = floorCnt + 1;

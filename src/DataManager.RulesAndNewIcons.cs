@@ -59,14 +59,11 @@ public partial class DataManager : MonoSingleton<DataManager>
     //부족 재료 캐시로 구매시 가격계산
     public int SumShortageMaterialPrice(int cashPrice, int nowCount, int nextCount)
     {
-        int value = 0;
         // Price is the missing fraction of the cash price, times 0.33, truncated. Example:
         // cashPrice 100, nowCount 3, nextCount 10 gives 100 * 0.7 * 0.33 = 23.1, so 23. nextCount
         // must be above zero, and nowCount at or above nextCount gives 0 or less.
         double calPrice = cashPrice * (1 - ((double)nowCount / nextCount)) * 0.33f;
-        value = (int)System.Math.Truncate(calPrice);
-
-        return value;
+        return (int)System.Math.Truncate(calPrice);
     }
 
     //외계인 흔적 잠금해제 하기
@@ -374,7 +371,7 @@ public partial class DataManager : MonoSingleton<DataManager>
             }
 
             //게임중 나온캐릭터는 NEW 아이콘상태변경 불필요
-            if (mUd.farmerList[i].type == 1 && IsCharacterOutData(1, mUd.farmerList[i].no) == false)
+            if (mUd.farmerList[i].type == 1 && IsCharacterOutData((int)Global.CHARACTER_OUT_TYPE.FARMER, mUd.farmerList[i].no) == false)
             {
                 // Dictionary key is "no_type", for example no 5 with type 1 gives "5_1". The
                 // indexer throws KeyNotFoundException if the character has no entry.
@@ -468,7 +465,7 @@ public partial class DataManager : MonoSingleton<DataManager>
             }
 
             //게임중 나온캐릭터는 NEW 아이콘상태변경 불필요
-            if (mUd.explorerList[i].type == 1 && IsCharacterOutData(2, mUd.explorerList[i].no) == false)
+            if (mUd.explorerList[i].type == 1 && IsCharacterOutData((int)Global.CHARACTER_OUT_TYPE.EXPLORER, mUd.explorerList[i].no) == false)
             {
                 string inKey = string.Format("{0}_{1}", mUd.explorerList[i].no, mUd.explorerList[i].type);
                 GameObject exploreObj = MonoSingleton<InGame_Event>.Instance.mExplorerDic[inKey];

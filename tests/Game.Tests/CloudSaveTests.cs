@@ -5,7 +5,7 @@ using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-// Issue 8: the three cloud records of BecomeParseServer, filled by LoadUserData for Facebook, Google
+// The three cloud records of BecomeParseServer, filled by LoadUserData for Facebook, Google
 // and Apple logins and uploaded by the setters into the local Parse store (PARSE_STORE).
 public class CloudSaveTests
 {

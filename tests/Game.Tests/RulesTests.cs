@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using ScottGarland;
 using Xunit;
 
-// Issue 7's rules, through DataManager as the game calls them: a new player on the bundled master data.
+// The game's rules, through DataManager as the game calls them: a new player on the bundled master data.
 public class RulesTests
 {
 	private static int News()

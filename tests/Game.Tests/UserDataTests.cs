@@ -5,7 +5,7 @@ using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: the player's record through DataManager as the game calls it, on the bundled master
+// The player's record through DataManager as the game calls it, on the bundled master
 // data (release build), outside the in-game scene (InGame_Event.isInGameEvent false).
 public class UserDataTests
 {

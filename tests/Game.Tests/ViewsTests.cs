@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Issue 9's views, driven by DataManager while the in-game scene runs (a new player on the bundled
+// The in-game views, driven by DataManager while the in-game scene runs (a new player on the bundled
 // master data: farmer 13, explorers 4 and 13).
 public class ViewsTests
 {
